@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Quits the application when the attached NGUI widget is clicked.
+/// </summary>
+public class NGUI_QuitOnClick : MonoBehaviour 
+{
+
+    public NGUI_QuitOnClick()
+    {
+    }
+
+    private void OnClick()
+    {
+        Application.Quit();
+    }
+}
