@@ -18,6 +18,12 @@ public enum GameType
     PhotonNet
 }
 
+public enum ControlsType
+{
+    Joystick = 0,
+    Buttons
+}
+
 public enum GameQuality
 {
     Low = 0,
