@@ -210,15 +210,14 @@ public class GameSettings : MonoBehaviour
     }
 
     /// <summary>
-    /// The career total grows by cashPerKill, not by value, so a call with 250 still adds 100 to
-    /// totalUserCash.
+    /// The career total grows by the same value as the cash held.
     /// </summary>
     public void IncreaseUserCash(int value)
     {
         userCash += value;
 
         SaveUserCash();
-        IncreaseTotalUserCash(cashPerKill);
+        IncreaseTotalUserCash(value);
     }
 
     /// <summary>

@@ -26,9 +26,9 @@ public class UIControllerMenu : MonoBehaviour
     public string optionsLabelPostfix = " OPTIONS";
     /// <summary>
     /// Names are paired by position with gameModes, in the order free style, survival, time,
-    /// deathmatch. CrazyCrushMode has no name, so GetTitle throws when that mode is chosen.
+    /// deathmatch, crazy crush.
     /// </summary>
-    public string[] gameModeNames = new string[] { "FREE STYLE", "SURVIVAL", "TIME CHALLANGE", "DEATHMATCH" };
+    public string[] gameModeNames = new string[] { "FREE STYLE", "SURVIVAL", "TIME CHALLANGE", "DEATHMATCH", "CRAZY CRUSH" };
 
     private Dictionary<Transform, int> mapList = new Dictionary<Transform, int>();    
     public UIScrollView mapScrollView;
@@ -96,6 +96,10 @@ public class UIControllerMenu : MonoBehaviour
             gameModeNamesList.Add(gameModes[index], i);
             index++;
         }
+
+        // The scroll views report the item they centre on, when they start and when released.
+        gameModeScrollView.centerOnChild.onCenter += delegate(GameObject centered) { UpdateScrollViewTarget(centered.transform, gameModeScrollView); };
+        mapScrollView.centerOnChild.onCenter += delegate(GameObject centered) { UpdateScrollViewTarget(centered.transform, mapScrollView); };
     }
 
     /// <summary>

@@ -32,5 +32,6 @@ public class GameTests
 
         Assert.Equal(1, gs.totalUserFrags);
         Assert.Equal(300, gs.userCash);
+        Assert.Equal(300, gs.totalUserCash);
     }
 }
