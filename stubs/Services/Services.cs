@@ -1,22 +1,25 @@
 // Stand-ins for the ad network (AdController) and Google Play Games (GPlayUI): each logs what the
-// service would do. Both are kept across scene loads.
+// service would do. Both live once, kept across scene loads.
 using UnityEngine;
 
-public class AdController : MonoBehaviour
+public class Service<T> : MonoBehaviour where T : Service<T>
 {
-    public static AdController Instance;
+    public static T Instance;
 
-    void Awake()
+    protected void Awake()
     {
         if (Instance)
         {
             Destroy(gameObject);
             return;
         }
-        Instance = this;
+        Instance = (T)this;
         DontDestroyOnLoad(gameObject);
     }
+}
 
+public class AdController : Service<AdController>
+{
     public void LoadBanner()
     {
         Debug.Log("AdController: banner shown");
@@ -33,21 +36,8 @@ public class AdController : MonoBehaviour
     }
 }
 
-public class GPlayUI : MonoBehaviour
+public class GPlayUI : Service<GPlayUI>
 {
-    public static GPlayUI Instance;
-
-    void Awake()
-    {
-        if (Instance)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        Instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
-
     public void ShowLeaderboardUI()
     {
         Debug.Log("GPlayUI: leaderboard shown");
