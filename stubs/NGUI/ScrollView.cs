@@ -33,7 +33,6 @@ public class UICenterOnChild : MonoBehaviour
     public delegate void OnCenterCallback(GameObject centeredObject);
 
     public OnCenterCallback onCenter;
-    public GameObject centeredObject;
 
     void Start()
     {
@@ -47,11 +46,9 @@ public class UICenterOnChild : MonoBehaviour
         int last = transform.childCount - 1;
         int index = (int)Math.Round(scrollView.dragAmount * last);
         scrollView.dragAmount = last > 0 ? (float)index / last : 0f;
-        centeredObject = transform.GetChild(index).gameObject;
-
         if (onCenter != null)
         {
-            onCenter(centeredObject);
+            onCenter(transform.GetChild(index).gameObject);
         }
     }
 }
