@@ -89,23 +89,14 @@ public static class Engine
             if (IsRunning(mb) && !mb.started)
             {
                 mb.started = true;
-                Call(mb, "Start", new object[0]);
+                Call(mb, "Start");
             }
         }
-        foreach (string message in new[] { "FixedUpdate", "Update" })
+        if (Time.timeScale != 0f)
         {
-            if (message == "FixedUpdate" && Time.timeScale == 0f)
-            {
-                continue;
-            }
-            foreach (MonoBehaviour mb in scripts)
-            {
-                if (IsRunning(mb) && mb.started)
-                {
-                    Call(mb, message, new object[0]);
-                }
-            }
+            SendToStarted(scripts, "FixedUpdate");
         }
+        SendToStarted(scripts, "Update");
         foreach (MonoBehaviour mb in scripts)
         {
             RunRoutines(mb);
@@ -219,7 +210,7 @@ public static class Engine
     }
 
     // Calls the method if the component has it, logging an exception as Unity does.
-    internal static bool Call(Component target, string methodName, object[] args)
+    internal static bool Call(Component target, string methodName, params object[] args)
     {
         foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
@@ -276,16 +267,27 @@ public static class Engine
         }
     }
 
+    private static void SendToStarted(List<MonoBehaviour> scripts, string message)
+    {
+        foreach (MonoBehaviour mb in scripts)
+        {
+            if (IsRunning(mb) && mb.started)
+            {
+                Call(mb, message);
+            }
+        }
+    }
+
     private static void Wake(MonoBehaviour mb)
     {
         if (!mb.awoken)
         {
             mb.awoken = true;
-            Call(mb, "Awake", new object[0]);
+            Call(mb, "Awake");
         }
         if (mb.enabled && !mb.destroyed)
         {
-            Call(mb, "OnEnable", new object[0]);
+            Call(mb, "OnEnable");
         }
     }
 
