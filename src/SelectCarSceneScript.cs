@@ -143,8 +143,13 @@ public class SelectCarSceneScript : MonoBehaviour
         if (GameSettings.Instance.gameType == GameType.PhotonNet)
         {
             // The room name is the current room count, so with 2 listed rooms the new room is
-            // named "2".
-            roomName = PhotonNetwork.GetRoomList().Length.ToString();
+            // named "2"; a number that a listed room still holds is passed over.
+            int index = PhotonNetwork.GetRoomList().Length;
+            while (System.Array.Exists(PhotonNetwork.GetRoomList(), room => room.name == index.ToString()))
+            {
+                index++;
+            }
+            roomName = index.ToString();
             PhotonNetwork.CreateRoom(roomName, new RoomOptions() { maxPlayers = 10 }, null);
         }
 	}

@@ -99,14 +99,17 @@ public class GameTests
         Assert.Contains("OnJoinedRoom", log);
     }
 
-    [Fact]
-    public void AFullRoomMakesPlayCreateOne()
+    // With room "1" alone listed, room "0" has closed: the count names a room that still exists.
+    [Theory]
+    [InlineData("0", "1")]
+    [InlineData("1", "2")]
+    public void AFullRoomMakesPlayCreateOne(string fullRoom, string newRoom)
     {
-        PhotonNetwork.rooms.Add(new RoomInfo() { name = "0", playerCount = 10 });
+        PhotonNetwork.rooms.Add(new RoomInfo() { name = fullRoom, playerCount = 10 });
         StartGame(GameType.PhotonNet);
         Run("call SelectCar BtnPlay");
 
-        Assert.Equal("1", PhotonNetwork.rooms[1].name);
+        Assert.Equal(newRoom, PhotonNetwork.rooms[1].name);
         Assert.Equal("Level_1", Application.loadedLevelName);
     }
 

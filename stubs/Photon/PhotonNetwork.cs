@@ -1,6 +1,7 @@
 // Stand-in for Photon's PhotonNetwork: an in-process lobby with no network. Connecting joins the
 // lobby at once; joining or creating a room sends OnJoinedRoom / OnCreatedRoom to the running
-// scripts. rooms holds the lobby's rooms, so a test can list rooms held by other players.
+// scripts; as on Photon's server, a room name already taken is refused. rooms holds the lobby's
+// rooms, so a test can list rooms held by other players.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -73,6 +74,11 @@ public static class PhotonNetwork
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
+        if (rooms.Exists(r => r.name == roomName))
+        {
+            Debug.Log("Photon: create room failed, " + roomName + " is taken");
+            return false;
+        }
         rooms.Add(new RoomInfo { name = roomName, playerCount = 1 });
         connectionStateDetailed = PeerState.Joined;
         Engine.Broadcast("OnCreatedRoom");
