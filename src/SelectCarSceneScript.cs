@@ -64,6 +64,7 @@ public class SelectCarSceneScript : MonoBehaviour
                 }
                 else
                 {
+                    roomCount = 0;
                     foreach (RoomInfo room in PhotonNetwork.GetRoomList())
                     {	
                         // Joins the first listed room that has fewer than 10 players, which is the
