@@ -97,11 +97,8 @@ public static class Scenes
         menu.successContainer = Make("SuccessWindow", ui, false);
         menu.failContainer = Make("FailWindow", ui, false);
 
-        SoundController sound = Add<SoundController>("SoundSettings", ui);
-        sound.sfxVolumeSlider = Add<UISlider>("SfxSlider", sound.gameObject);
-        sound.musicVolumeSlider = Add<UISlider>("MusicSlider", sound.gameObject);
-        sound.soundFlag = Make("SoundFlag", sound.gameObject);
-        sound.musicFlag = Make("MusicFlag", sound.gameObject);
+        GameObject sound = Make("SoundSettings", ui);
+        AddSoundSettings(sound, sound);
 
         Add<NGUI_QuitOnClick>("Quit", ui);
     }
@@ -117,6 +114,8 @@ public static class Scenes
         hud.pauseSettings = Make("PauseSettings", hud.pauseContainer, false);
         hud.pauseControls = Make("PauseControls", hud.pauseContainer, false);
         hud.pauseSounds = Make("PauseSounds", hud.pauseContainer, false);
+        // The controller sits on the HUD, so the saved settings apply from the level's start.
+        AddSoundSettings(hud.gameObject, hud.pauseSounds);
         hud.statsObject = Make("Stats", hud.gameObject);
         hud.speedLabel = Add<UILabel>("Speed", hud.gameObject);
         hud.joystickCollider = Add<Collider>("Joystick", hud.gameObject);
@@ -139,6 +138,16 @@ public static class Scenes
     {
         Add<MusicPlayer>("Music", null).music = new AudioClip() { name = music };
         Add<SoundPlayer>("Sounds", null);
+    }
+
+    // The sound settings: the controller on holder, its sliders and flags on page.
+    private static void AddSoundSettings(GameObject holder, GameObject page)
+    {
+        SoundController sound = holder.AddComponent<SoundController>();
+        sound.sfxVolumeSlider = Add<UISlider>("SfxSlider", page);
+        sound.musicVolumeSlider = Add<UISlider>("MusicSlider", page);
+        sound.soundFlag = Make("SoundFlag", page);
+        sound.musicFlag = Make("MusicFlag", page);
     }
 
     private static StatItem[] StatRows(string prefix, GameObject parent)
