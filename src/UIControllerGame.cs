@@ -87,8 +87,9 @@ public class UIControllerGame : MonoBehaviour
 
 			joystickCollider.enabled = true;
 			Time.timeScale = 1f;
-            MusicPlayer.Instance.MuteMusic(false);
-            SoundPlayer.Instance.MuteSounds(false);
+            // Resuming keeps the mute settings saved by SoundController (1 is unmuted).
+            MusicPlayer.Instance.MuteMusic(PlayerPrefs.GetInt("MusicMute", 1) != 1);
+            SoundPlayer.Instance.MuteSounds(PlayerPrefs.GetInt("SoundMute", 1) != 1);
 
 			if (pauseSettings.activeSelf) pauseSettings.SetActive (false);
 			if (pauseControls.activeSelf) pauseControls.SetActive (false);

@@ -223,7 +223,11 @@ public class GameTests
         Assert.NotNull(GameObject.Find("PauseSounds"));
         Assert.Contains("banner shown", log);
 
-        Run("call HUD TogglePauseGame", "call HUD TogglePauseGame");
+        // Music muted on the sounds page stays muted when play resumes.
+        Run("call HUD MuteMusic", "call HUD TogglePauseGame");
+        Assert.True(MusicPlayer.Instance.GetComponent<AudioSource>().mute);
+
+        Run("call HUD TogglePauseGame");
         Assert.NotNull(GameObject.Find("PauseMenu"));
         Assert.Null(GameObject.Find("PauseSounds"));
     }
