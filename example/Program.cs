@@ -14,6 +14,8 @@ public static class Program
     {
         Scenes.Register(args.Length > 0 ? (GameType)Enum.Parse(typeof(GameType), args[0]) : GameType.Local);
         Application.LoadLevel("StartScene");
+        // As in Unity, the first frame runs before the player can touch anything.
+        Engine.RunFrame();
 
         string line;
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
