@@ -145,8 +145,9 @@ public class SelectCarSceneScript : MonoBehaviour
         {
             // The room name is the current room count, so with 2 listed rooms the new room is
             // named "2"; a number that a listed room still holds is passed over.
-            int index = PhotonNetwork.GetRoomList().Length;
-            while (System.Array.Exists(PhotonNetwork.GetRoomList(), room => room.name == index.ToString()))
+            RoomInfo[] rooms = PhotonNetwork.GetRoomList();
+            int index = rooms.Length;
+            while (System.Array.Exists(rooms, room => room.name == index.ToString()))
             {
                 index++;
             }
