@@ -9,7 +9,7 @@ public class SelectCarSceneScript : MonoBehaviour
 	private int roomCount = 0;
 
 	private Transform myCameraTransform;
-	private Vector3 c = Vector3.zero;
+	private Vector3 cameraTarget = Vector3.zero;
 	private int currentCar = 0;
 
     public UI2DSprite carPropertiesSprite;
@@ -36,14 +36,14 @@ public class SelectCarSceneScript : MonoBehaviour
 
 		// Car anchors are scene objects named "c0" to "c3"; the camera eases toward the chosen
 		// one.
-		c = GameObject.Find ("c" + currentCar).transform.position;
+		cameraTarget = GameObject.Find ("c" + currentCar).transform.position;
         UpdateCarProperties();
 	}
 
 	// Update is called once per frame
 	private void Update ()
 	{	
-		myCameraTransform.position = Vector3.Slerp (myCameraTransform.position, c, Time.deltaTime * 5f);
+		myCameraTransform.position = Vector3.Slerp (myCameraTransform.position, cameraTarget, Time.deltaTime * 5f);
 	}
 
 	public void BtnPlay()
@@ -98,7 +98,7 @@ public class SelectCarSceneScript : MonoBehaviour
 			currentCar = 0;
 		}
 
-		c = GameObject.Find ("c" + currentCar).transform.position;
+		cameraTarget = GameObject.Find ("c" + currentCar).transform.position;
         GameSettings.Instance.SetUserCar(currentCar);
 
         UpdateCarProperties();
@@ -115,7 +115,7 @@ public class SelectCarSceneScript : MonoBehaviour
 			currentCar = 3;
 		}
 		
-		c = GameObject.Find ("c" + currentCar).transform.position;
+		cameraTarget = GameObject.Find ("c" + currentCar).transform.position;
         GameSettings.Instance.SetUserCar(currentCar);
 
         UpdateCarProperties();

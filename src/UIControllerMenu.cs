@@ -46,7 +46,7 @@ public class UIControllerMenu : MonoBehaviour
     };
 
     private Transform lastTarget;
-    private MapItem latsTargetMapItem;
+    private MapItem lastTargetMapItem;
 
     private GameSettings gs;
 
@@ -126,7 +126,7 @@ public class UIControllerMenu : MonoBehaviour
         else if (scrollView == mapScrollView)
         {
             mapShopController.ItemByIndex(mapList[target]);
-            latsTargetMapItem = target.GetComponent<MapItem>();
+            lastTargetMapItem = target.GetComponent<MapItem>();
         }
     }
 
@@ -167,12 +167,12 @@ public class UIControllerMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// latsTargetMapItem is null until a map has been centred, so LoadLevel must not run before
+    /// lastTargetMapItem is null until a map has been centred, so LoadLevel must not run before
     /// that.
     /// </summary>
     public void LoadLevel()
     {
-        StartCoroutine(LoadNewLevel(latsTargetMapItem.mapData.sceneName));
+        StartCoroutine(LoadNewLevel(lastTargetMapItem.mapData.sceneName));
     }
 
     private IEnumerator LoadNewLevel(string levelName)
