@@ -6,10 +6,6 @@ using UnityEngine;
 public class NGUI_QuitOnClick : MonoBehaviour 
 {
 
-    public NGUI_QuitOnClick()
-    {
-    }
-
     private void OnClick()
     {
         Application.Quit();

@@ -13,10 +13,6 @@ public class StatItem : MonoBehaviour {
     private Color defaultColor;
     private Color currentColor;
 
-    public StatItem()
-    {
-    }
-
 	// Use this for initialization
 	void Start ()
     {

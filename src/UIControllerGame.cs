@@ -28,10 +28,6 @@ public class UIControllerGame : MonoBehaviour
 	private GameController gc;
 	private bool endGameShowed = false;
 
-    public UIControllerGame()
-    {
-    }
-
     void Awake()
     {
         Instance = this;

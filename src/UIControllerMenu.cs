@@ -50,10 +50,6 @@ public class UIControllerMenu : MonoBehaviour
 
     private GameSettings gs;
 
-    public UIControllerMenu()
-    {
-    }
-
     void Awake()
     {
         Instance = this;
