@@ -26,8 +26,8 @@ public class SoundController : MonoBehaviour
     void Awake()
     {
         // Slider callbacks are registered in Awake, but mp and sp are only set in Start.
-        EventDelegate.Add(sfxVolumeSlider.onChange, new EventDelegate.Callback(UpdateSoundValue));
-        EventDelegate.Add(musicVolumeSlider.onChange, new EventDelegate.Callback(UpdateMusicValue));
+        EventDelegate.Add(sfxVolumeSlider.onChange, UpdateSoundValue);
+        EventDelegate.Add(musicVolumeSlider.onChange, UpdateMusicValue);
     }
 
 	void Start () 
@@ -37,8 +37,8 @@ public class SoundController : MonoBehaviour
 
         // The saved flag means enabled: 1 is unmuted and 0 is muted, and with no saved value the
         // sound starts on.
-        isSoundMuted = PlayerPrefs.GetInt(soundMuteKey, 1) == 1 ? false : true;
-        isMusicMuted = PlayerPrefs.GetInt(musicMuteKey, 1) == 1 ? false : true;
+        isSoundMuted = PlayerPrefs.GetInt(soundMuteKey, 1) != 1;
+        isMusicMuted = PlayerPrefs.GetInt(musicMuteKey, 1) != 1;
 
         sp.MuteSounds(isSoundMuted);
         mp.MuteMusic(isMusicMuted);
